@@ -42,8 +42,8 @@ public class Player : MonoBehaviour {
 	
 	private float cutLifeTime; // 撞毁车的时间
 	
-	public static int PlayerSelected;//选择的摩托车
-	public static int PlayerDressSelected;//选择的套装
+	public static int PlayerSelected = 1;//选择的摩托车
+	public static int PlayerDressSelected = 1;//选择的套装
 	
 	public static GameObject player_car;
 	
