@@ -186,6 +186,7 @@ public static class Levels
 		drive.Angel = 20;
 		drive.Angel_Y = 10;
 		drive.qiPao = Obj("qiPao");
+		drive.qiPao.SetActive(false);
 		drive.Sky_1 = new Material { name = "Sky_1" };
 		drive.Sky_2 = new Material { name = "Sky_2" };
 		drive.visibleLayer = road;
@@ -224,7 +225,7 @@ public static class Levels
 
 		var roads = Obj("RoadManager").AddComponent<RoadManager>();
 		roads.ROAD_SINGLE_NUM = 5;
-		roads.ROAD_NUM = new[] { 2, 3, 3, 3 };
+		roads.ROAD_NUM = new[] { 5, 3, 3, 3 };
 		roads._Road = templates;
 		roads.roadNames = new string[templates.Length];
 
