@@ -57,7 +57,7 @@ public static class Levels
 		msg.price_Up_1 = new[] { 100, 200, 300, 400, 500 };
 		msg.price_Up_2 = new[] { 100, 200, 300, 400, 500 };
 		msg.price_Up_3 = new[] { 100, 200, 300, 400, 500 };
-		msg.price_Up_4 = new[] { 200, 400, 600, 800 };
+		msg.price_Up_4 = new[] { 200, 400, 800, 1600 };
 	}
 
 	static SoundsManager Sounds()
@@ -224,17 +224,17 @@ public static class Levels
 		pool.prefabs_AI = new[] { riders[0], riders[1], riders[2], cars[0], cars[1], cars[2] };
 
 		var roads = Obj("RoadManager").AddComponent<RoadManager>();
-		roads.ROAD_SINGLE_NUM = 5;
-		roads.ROAD_NUM = new[] { 5, 3, 3, 3 };
+		roads.ROAD_SINGLE_NUM = 4;
+		roads.ROAD_NUM = new[] { 4, 3, 3, 3 };
 		roads._Road = templates;
 		roads.roadNames = new string[templates.Length];
 
 		var ai = Obj("AiManager").AddComponent<AiManager>();
 		ai.AI = riders;
 		ai.AI_Car = cars;
-		ai.motoAiCounts = 3;
-		ai.CarAiCounts = 2;
-		ai.dis = 80;
+		ai.motoAiCounts = 2;
+		ai.CarAiCounts = 1;
+		ai.dis = 150;
 		ai.disAwake = 100;
 		ai.AIS = Obj("AIS");
 

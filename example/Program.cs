@@ -70,6 +70,7 @@ public static class Program
 	{
 		var labels = new List<string>();
 		var sounds = new List<string>();
+		var road = new SortedList<float, string>();
 		foreach (GameObject g in Engine.scene)
 		{
 			if (!g.activeInHierarchy) continue;
@@ -77,6 +78,8 @@ public static class Program
 			if (label != null) labels.Add(g.transform.parent.name + "." + g.name + "=" + label.text);
 			AudioSource source = g.GetComponent<AudioSource>();
 			if (source != null && source.isPlaying) sounds.Add(g.name);
+			SmoothMove piece = g.GetComponent<SmoothMove>();
+			if (piece != null) road[g.transform.position.z] = g.name + "@" + g.transform.position.z;
 		}
 		string text = "level " + Application.loadedLevel + "\n";
 		if (Application.loadedLevel == 1)
@@ -88,6 +91,7 @@ public static class Program
 				+ string.Format("Life {0}  dis {1}  score {2}  coin {3}  des {4}  armKind {5}  surplusTimes {6}\n",
 					Player.Life, Player.dis, Player.score, Player.coin, Player.des, Player.armKind, Player.self.surplusTimes)
 				+ "bike " + Player.player_car.transform.position + "\n"
+				+ "road " + string.Join(" ", road.Values) + "\n"
 				+ string.Format("riders {0}  cars {1}  police {2}\n", GameObject.FindGameObjectsWithTag("AI").Length,
 					GameObject.FindGameObjectsWithTag("AI_Car").Length, GameObject.FindGameObjectsWithTag("Police").Length);
 		}

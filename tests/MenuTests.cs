@@ -65,7 +65,7 @@ public class MenuTests : GameTest
 		Assert.Equal(9000, A_GameMessage.Message_Coin);
 
 		Click("Shop", "OnMANClick");
-		Assert.Equal("800", Text("price"));
+		Assert.Equal("1600", Text("price"));
 		Click("Shop", "OnBUYClick");
 		Assert.Equal(12, A_GameMessage.GetUp[3]);
 		Assert.Equal("LV4", Text("rw_level"));
@@ -76,7 +76,7 @@ public class MenuTests : GameTest
 		Click("Shop", "OnHJPClick");
 		Click("Shop", "OnBUYClick");
 		Assert.Equal("1", Text("dp_time"));
-		Assert.Equal(7100, A_GameMessage.Message_Coin);
+		Assert.Equal(5500, A_GameMessage.Message_Coin);
 	}
 
 	[Fact]

@@ -126,14 +126,14 @@ public class RaceTests : GameTest
 			Frames(1);
 			Assert.Equal(60.4f, Bike.y, 2);
 			SmoothMove[] now = Active<SmoothMove>();
-			Assert.Equal(5, now.Length);
+			Assert.Equal(4, now.Length);
 			foreach (SmoothMove piece in now)
 				if (!before.Contains(piece)) laid.Add(piece.num);
 			foreach (SmoothMove piece in before)
 				if (!piece.gameObject.active) Assert.Equal(ObjectPool.self.transform, piece.transform.parent);
 			before = new System.Collections.Generic.List<SmoothMove>(now);
 		}
-		Assert.Equal(new[] { 2, 2, 2, 3, 3, 3, 4, 4, 4, 1, 1, 1, 1, 1, 2 }, laid.GetRange(0, 15));
+		Assert.Equal(new[] { 2, 2, 2, 3, 3, 3, 4, 4, 4, 1, 1, 1, 1, 2 }, laid.GetRange(0, 14));
 	}
 
 	[Fact]

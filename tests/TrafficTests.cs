@@ -9,8 +9,8 @@ public class TrafficTests : GameTest
 	{
 		Race(false);
 		GameObject[] riders = GameObject.FindGameObjectsWithTag("AI");
-		Assert.Equal(3, riders.Length);
-		Assert.Equal(2, GameObject.FindGameObjectsWithTag("AI_Car").Length);
+		Assert.Equal(AiManager.self.motoAiCounts, riders.Length);
+		Assert.Equal(AiManager.self.CarAiCounts, GameObject.FindGameObjectsWithTag("AI_Car").Length);
 		foreach (GameObject g in riders) Assert.True(g.transform.position.z > Bike.z);
 
 		GameObject rider = riders[0];
@@ -24,7 +24,7 @@ public class TrafficTests : GameTest
 		Assert.False(rider.active);
 		Assert.Equal(ObjectPool.self.transform, rider.transform.parent);
 		riders = GameObject.FindGameObjectsWithTag("AI");
-		Assert.Equal(3, riders.Length);
+		Assert.Equal(AiManager.self.motoAiCounts, riders.Length);
 		foreach (GameObject g in riders) Assert.True(g.transform.position.z > Bike.z + 100);
 	}
 
