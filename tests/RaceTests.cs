@@ -145,4 +145,42 @@ public class RaceTests : GameTest
 			new[] { roads.getPosNum(1, 1), roads.getPosNum(1, 3), roads.getPosNum(2, 1), roads.getPosNum(2, 3),
 				roads.getPosNum(3, 1), roads.getPosNum(3, 3), roads.getPosNum(4, 1), roads.getPosNum(4, 3), roads.getPosNum(5, 1) });
 	}
+
+	[Fact]
+	public void SlopeAnglesRunFromMinus180To180()
+	{
+		Race();
+		GameObject rider = Vehicle("AI_1", 0, 100), car = Vehicle("AI_11", 5, 100);
+		System.Func<float, float, float, float, float>[] angles =
+		{
+			demoController.self.getAngleBetweenPoint,
+			rider.GetComponent<AiController>().getAngleBetweenPoint,
+			car.GetComponent<Ai_CarController>().getAngleBetweenPoint,
+		};
+		foreach (var angle in angles)
+		{
+			Assert.Equal(45f, angle(0, 0, 1, 1), 3);
+			Assert.Equal(-45f, angle(0, 0, 1, -1), 3);
+			Assert.Equal(180f, angle(0, 0, -1, 0), 3);
+			Assert.True(float.IsNaN(angle(2, 2, 2, 2)));
+		}
+	}
+
+	[Fact]
+	public void ThePoolHandsOutAndTakesBackByName()
+	{
+		Race();
+		GameObject first = ObjectPool.self.getObject("AI_2");
+		Assert.Equal("AI_2", first.name);
+		Assert.False(first.activeSelf);
+		Assert.Null(first.transform.parent);
+		ObjectPool.self.addObject(first);
+		Assert.Equal(ObjectPool.self.transform, first.transform.parent);
+		Assert.Equal(new Vector3(1000, 1000, 1000), first.transform.position);
+
+		var handed = new System.Collections.Generic.HashSet<GameObject>();
+		for (int i = 0; i < 6; i++) handed.Add(ObjectPool.self.getObject("Road_3_2"));
+		Assert.Equal(6, handed.Count);
+		foreach (GameObject g in handed) Assert.Equal("Road_3_2", g.name);
+	}
 }

@@ -71,7 +71,7 @@ namespace UnityEngine
 		{
 			foreach (Component c in g.components.ToArray())
 			{
-				if (c is AudioSource a && a.playOnAwake && g.activeInHierarchy) { a.playOnAwake = false; a.Play(); }
+				if (c is AudioSource a && a.playOnAwake && !a.woke && g.activeInHierarchy) { a.woke = true; a.Play(); }
 				if (!(c is MonoBehaviour b) || g.destroyed) continue;
 				if (!b.awoken && g.activeInHierarchy) { b.awoken = true; b.Send("Awake"); }
 				bool want = g.activeInHierarchy && b.awoken;

@@ -32,6 +32,7 @@ namespace UnityEngine
 		public float volume = 1;
 		/// <summary>Set in the level: the source plays when its object first wakes.</summary>
 		public bool playOnAwake;
+		internal bool woke;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
