@@ -64,17 +64,8 @@ public static class Levels
 	{
 		var sounds = Obj("SoundsManager").AddComponent<SoundsManager>();
 		Transform t = sounds.transform;
-		sounds.main = Child<AudioSource>("main", t);
-		sounds.select_moto = Child<AudioSource>("select_moto", t);
-		sounds.game = Child<AudioSource>("game", t);
-		sounds.coin = Child<AudioSource>("coin", t);
-		sounds.Acc = Child<AudioSource>("Acc", t);
-		sounds.Ready_321 = Child<AudioSource>("Ready_321", t);
-		sounds.Run = Child<AudioSource>("Run", t);
-		sounds.Destory_music = Child<AudioSource>("Destory_music", t);
-		sounds.police = Child<AudioSource>("police", t);
-		sounds.daji = Child<AudioSource>("daji", t);
-		sounds.paodan = Child<AudioSource>("paodan", t);
+		foreach (System.Reflection.FieldInfo f in typeof(SoundsManager).GetFields())
+			if (f.FieldType == typeof(AudioSource)) f.SetValue(sounds, Child<AudioSource>(f.Name, t));
 		return sounds;
 	}
 
@@ -86,14 +77,8 @@ public static class Levels
 
 		var shop = Obj("Shop").AddComponent<ShopUI>();
 		Transform s = shop.transform;
-		shop.coins = Child<UILabel>("coins", s);
-		shop.price = Child<UILabel>("price", s);
-		shop.dj_time = Child<UILabel>("dj_time", s);
-		shop.dp_time = Child<UILabel>("dp_time", s);
-		shop.ct_level = Child<UILabel>("ct_level", s);
-		shop.wd_level = Child<UILabel>("wd_level", s);
-		shop.jb_level = Child<UILabel>("jb_level", s);
-		shop.rw_level = Child<UILabel>("rw_level", s);
+		foreach (System.Reflection.FieldInfo f in typeof(ShopUI).GetFields())
+			if (f.FieldType == typeof(UILabel)) f.SetValue(shop, Child<UILabel>(f.Name, s));
 		shop.lock1 = Obj("lock1", s);
 		shop.lock2 = Obj("lock2", s);
 		string[] words = { "CZ", "FTHJ", "DJ", "HJP", "CT", "WD", "X2", "MAN" };

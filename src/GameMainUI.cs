@@ -40,33 +40,27 @@ public class GameMainUI : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// A DJ use bought in the shop arms weapon 5, as its pickup does.
+	/// A DJ use bought in the shop arms weapon 5 and an HJP use weapon 2, as their pickups do.
 	/// </summary>
 	void OnDJClick()
 	{
-		if(Player.gameState != Constant.State_Normal) return;
-		
-		if(A_GameMessage.Items_Times[0] > 0)
-		{
-			A_GameMessage.self.SetItemTimes(1, A_GameMessage.Items_Times[0] - 1);
-			Player.armKind = 5;
-			Player.self.surplusTimes = Player.self.Attack_Times[4];
-			PlayerAniManager.self.OnShowAim();
-		}
+		UseBoughtItem(1, 5);
 	}
 	
-	/// <summary>
-	/// An HJP use bought in the shop arms weapon 2.
-	/// </summary>
 	void OnHJPClick()
+	{
+		UseBoughtItem(2, 2);
+	}
+	
+	void UseBoughtItem(int kind, int arm)
 	{
 		if(Player.gameState != Constant.State_Normal) return;
 		
-		if(A_GameMessage.Items_Times[1] > 0)
+		if(A_GameMessage.Items_Times[kind - 1] > 0)
 		{
-			A_GameMessage.self.SetItemTimes(2, A_GameMessage.Items_Times[1] - 1);
-			Player.armKind = 2;
-			Player.self.surplusTimes = Player.self.Attack_Times[1];
+			A_GameMessage.self.SetItemTimes(kind, A_GameMessage.Items_Times[kind - 1] - 1);
+			Player.armKind = arm;
+			Player.self.surplusTimes = Player.self.Attack_Times[arm - 1];
 			PlayerAniManager.self.OnShowAim();
 		}
 	}
