@@ -13,12 +13,12 @@ namespace UnityEngine
 	{
 		public static readonly List<GameObject> scene = new List<GameObject>();
 		static readonly Dictionary<int, Action> levels = new Dictionary<int, Action>();
-		internal static readonly List<Object> toDestroy = new List<Object>();
+		internal static readonly List<GameObject> toDestroy = new List<GameObject>();
 		internal static readonly List<Routine> routines = new List<Routine>();
 		static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 		static bool building;
 		internal static int? pendingLevel;
-		public static int frameCount;
+		static int frameCount;
 
 		internal class Routine
 		{
@@ -108,9 +108,8 @@ namespace UnityEngine
 			Each("LateUpdate");
 			foreach (Rigidbody r in Active<Rigidbody>()) r.transform.position = r.transform.position + r.velocity * Time.deltaTime;
 			foreach (Animation a in Active<Animation>()) a.Advance(Time.deltaTime);
-			foreach (Object o in toDestroy.ToArray())
+			foreach (GameObject g in toDestroy.ToArray())
 			{
-				var g = o as GameObject ?? ((Component)o).gameObject;
 				foreach (GameObject d in g.Tree()) { d.destroyed = true; scene.Remove(d); }
 				if (g.transform.parent != null) g.transform.parent.children.Remove(g.transform);
 			}

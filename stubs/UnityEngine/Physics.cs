@@ -85,7 +85,7 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public float mass = 1;
-		public void AddForce(Vector3 force, ForceMode mode) { velocity = velocity + force / mass; }
+		/// <summary>An impulse: the force is added to the velocity (mass 1).</summary>
+		public void AddForce(Vector3 force, ForceMode mode) { velocity = velocity + force; }
 	}
 }
