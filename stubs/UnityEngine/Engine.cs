@@ -74,7 +74,7 @@ namespace UnityEngine
 				if (c is AudioSource a && a.playOnAwake && !a.woke && g.activeInHierarchy) { a.woke = true; a.Play(); }
 				if (!(c is MonoBehaviour b) || g.destroyed) continue;
 				if (!b.awoken && g.activeInHierarchy) { b.awoken = true; b.Send("Awake"); }
-				bool want = g.activeInHierarchy && b.awoken;
+				bool want = g.activeInHierarchy;
 				if (want && !b.live) { b.live = true; b.Send("OnEnable"); }
 				else if (!want && b.live) { b.live = false; b.Send("OnDisable"); }
 			}
