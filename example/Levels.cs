@@ -37,9 +37,7 @@ public static class Levels
 
 	static Transform[] Points(GameObject[] motos, string name)
 	{
-		var points = new Transform[motos.Length];
-		for (int i = 0; i < motos.Length; i++) points[i] = motos[i].transform.FindChild(name);
-		return points;
+		return System.Array.ConvertAll(Children(motos, name), g => g.transform);
 	}
 
 	static GameObject[] Children(GameObject[] motos, string name)

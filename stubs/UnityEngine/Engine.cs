@@ -131,11 +131,16 @@ namespace UnityEngine
 					if (!(a.isTrigger || b.isTrigger) || !a.Overlaps(b)) continue;
 					now.Add((a, b));
 					if (touching.Contains((a, b))) continue;
-					foreach (Component c in a.gameObject.components.ToArray()) if (c is MonoBehaviour m && m.live) m.Send("OnTriggerEnter", b);
-					foreach (Component c in b.gameObject.components.ToArray()) if (c is MonoBehaviour m && m.live) m.Send("OnTriggerEnter", a);
+					TriggerEnter(a, b);
+					TriggerEnter(b, a);
 				}
 			touching.Clear();
 			touching.UnionWith(now);
+		}
+
+		static void TriggerEnter(Collider own, Collider other)
+		{
+			foreach (Component c in own.gameObject.components.ToArray()) if (c is MonoBehaviour m && m.live) m.Send("OnTriggerEnter", other);
 		}
 	}
 
