@@ -128,7 +128,7 @@ public static class Levels
 		player.Arms_FTHJ = Children(motos, "FTHJ");
 		player.Arms_CZ = Children(motos, "CZ");
 		player.Arms_DJ = Children(motos, "DJ");
-		player.Attack_Times = new[] { 3, 2, 3, 3, 2 };
+		player.Attack_Times = new[] { 3, 4, 5, 6, 2 };
 		player.TaoZhuang_0 = Children(motos, "TaoZhuang_0");
 		player.TaoZhuang_4 = Children(motos, "TaoZhuang_4");
 		player.TaoZhuang_5 = Children(motos, "TaoZhuang_5");
@@ -179,6 +179,7 @@ public static class Levels
 		var follow = Obj("Main Camera").AddComponent<CameraFollow>();
 		follow.gameObject.AddComponent<Camera>();
 		follow.target = p;
+		follow.normalCameraDis = follow.maxCameraDis;
 		var smooth = Obj("Camera2").AddComponent<CameraSmoothFollow>();
 		smooth.gameObject.AddComponent<Camera>();
 		smooth.target = p;

@@ -190,7 +190,9 @@ public class ItemTests : GameTest
 		Assert.Equal(3, Player.Life);
 		Assert.Equal(5, Player.des);
 
-		Frames(6 * 30 + 2);
+		Frames(5 * 30 + 15);
+		Assert.True(Player.self.Invincible);
+		Frames(20);
 		Assert.False(Player.self.Invincible);
 		Assert.False(Player.self.Invincible_obj.active);
 	}

@@ -49,6 +49,7 @@ public class RaceTests : GameTest
 		Assert.Equal(39f, Bike.z - z, 1);
 		Assert.True(flame.renderer.enabled);
 		Assert.Equal(60.4f, Bike.y, 2);
+		Assert.True(GameObject.Find("Main Camera").GetComponent<Camera>().fieldOfView < 105);
 
 		Input.ReleaseKey("w");
 		Frames(1);

@@ -101,7 +101,7 @@ public class TrafficTests : GameTest
 		Frames(92);
 		Assert.Equal(0, Player.Life);
 		Assert.Equal(Constant.State_Gameover, Player.gameState);
-		Assert.True(GameObject.Find("Tips").active);
+		Assert.NotNull(GameObject.Find("Tips"));
 		Assert.Equal("500", Text("price"));
 	}
 

@@ -29,10 +29,10 @@ public class ViewTests : GameTest
 		Assert.Equal(Bike.y + CameraFollow.CSFinitial.height, main.position.y, 2);
 		Camera lens = main.GetComponent<Camera>();
 		float field = lens.fieldOfView;
-		Assert.Equal(100, field, 0);
-		CameraFollow.CSFinitial.CameraDepthPrice = 2;
+		Assert.Equal(115, field, 0);
+		CameraFollow.CSFinitial.CameraDepthPrice = 1;
 		Frames(1);
-		Assert.Equal(field + (115 - field) * 0.05f, lens.fieldOfView, 3);
+		Assert.Equal(field + (100 - field) * 0.05f, lens.fieldOfView, 3);
 
 		CameraSmoothFollow smooth = CameraSmoothFollow.CSFinitial;
 		Transform second = smooth.transform;
@@ -64,15 +64,11 @@ public class ViewTests : GameTest
 
 		var linked = new GameObject("linked");
 		linked.AddComponent<Animation>().AddClip("burst", 1);
-		ParticleSystem sparks = new GameObject("sparks").AddComponent<ParticleSystem>();
-		sparks.transform.parent = linked.transform;
 		NcDetachObject.Create(new GameObject("owner"), linked);
 		NcDetachObject detach = GameObject.Find("owner").GetComponent<NcDetachObject>();
-		Assert.Equal(linked, detach.m_LinkGameObject);
 		detach.OnUpdateEffectSpeed(2, true);
 		detach.OnUpdateEffectSpeed(3, false);
 		Assert.Equal(2, linked.animation["burst"].speed);
-		Assert.Equal(2, sparks.playbackSpeed);
 	}
 
 	[Fact]

@@ -153,8 +153,6 @@ namespace UnityEngine
 		public static int seed { set { source = new System.Random(value); } }
 		/// <summary>min included, max excluded; min when they are equal.</summary>
 		public static int Range(int min, int max) { return max <= min ? min : source.Next(min, max); }
-		/// <summary>Both ends included.</summary>
-		public static float Range(float min, float max) { return min + (float)source.NextDouble() * (max - min); }
 	}
 
 	public struct Rect

@@ -38,7 +38,7 @@ namespace UnityEngine
 		public void Stop() { isPlaying = false; }
 	}
 
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
+	public enum WrapMode { Once = 1, Loop = 2 }
 
 	public class AnimationState
 	{
