@@ -61,14 +61,7 @@ public abstract class GameTest
 
 	protected static string Text(string name) { return GameObject.Find(name).GetComponent<UILabel>().text; }
 
-	/// <summary>The components of type T on active objects of the level.</summary>
-	protected static T[] Active<T>() where T : Component
-	{
-		var list = new System.Collections.Generic.List<T>();
-		foreach (GameObject g in Engine.scene)
-			if (g.activeInHierarchy && g.GetComponent<T>() != null) list.Add(g.GetComponent<T>());
-		return list.ToArray();
-	}
+	protected static T[] Active<T>() where T : Component { return new System.Collections.Generic.List<T>(Engine.Active<T>()).ToArray(); }
 
 	protected static Vector3 Bike { get { return Player.player_car.transform.position; } }
 

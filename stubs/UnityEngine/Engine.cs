@@ -80,7 +80,8 @@ namespace UnityEngine
 			}
 		}
 
-		internal static IEnumerable<T> Active<T>() where T : Component
+		/// <summary>The components of type T on the active objects of the level.</summary>
+		public static IEnumerable<T> Active<T>() where T : Component
 		{
 			foreach (GameObject g in scene.ToArray())
 				if (g.activeInHierarchy) foreach (Component c in g.components) if (c is T t) yield return t;
