@@ -80,7 +80,7 @@ public class PlayerAniManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Locks onto the first opponent tagged AI that is ahead and in range, or keeps the current
+	/// Locks onto the first living opponent tagged AI that is ahead and in range, or keeps the current
 	/// lock while it stays in range. A hit attempt starts every frame the lock holds, so a kill
 	/// happens as soon as the target enters the weapon's own range.
 	/// </summary>
@@ -138,7 +138,7 @@ public class PlayerAniManager : MonoBehaviour {
 
 				}else
 				{
-					if(IsRange(Player.player_car,_tempOb,target_dis,target_dis_x,0))
+					if(IsRange(Player.player_car,_tempOb,target_dis,target_dis_x,0)&&_tempOb.GetComponent<AiController>().isLife)
 					{
 						
 						if(Mathf.Abs(_tempOb.transform.position.x-Player.player_car.transform.position.x)<=Attacks_dis_x[Player.armKind-1])
@@ -199,6 +199,9 @@ public class PlayerAniManager : MonoBehaviour {
 			aim_Img.transform.localPosition = Vector3.zero;
 			
 			Player.self.surplusTimes--;
+			// The last use disarms at once, so nothing more is locked or hit while its clip plays.
+			if(Player.self.surplusTimes <= 0)
+				Player.hasArms = false;
 			
 			// Energy rises in steps of 7 and stops once the number of steps reaches Energy_wudi,
 			// so it can overshoot by at most one step.

@@ -138,6 +138,8 @@ public class ItemTests : GameTest
 		Assert.True(SoundsManager.self.daji.isPlaying);
 		Assert.Equal(90f, rider.transform.localEulerAngles.x, 1);
 		Assert.True(Moto.animation.IsPlaying("GZ"));
+		Assert.True(rider.transform.position.z > Bike.z);
+		Assert.False(PlayerAniManager.self.Aim);
 
 		rider.transform.position = Bike - new Vector3(0, 0, 60);
 		Frames(1);
@@ -147,7 +149,10 @@ public class ItemTests : GameTest
 		Vehicle("AI_2", -2, 30);
 		Frames(1);
 		Assert.True(Moto.animation.IsPlaying("GZA"));
-		Frames(20);
+		GameObject second = Vehicle("AI_1", 2, 30);
+		Frames(5);
+		Assert.True(second.GetComponent<AiController>().isLife);
+		Frames(15);
 		Assert.Equal(0, Player.self.surplusTimes);
 		Assert.False(Player.hasArms);
 		Assert.False(Moto.FindChild("GZ").gameObject.active);
