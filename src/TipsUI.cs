@@ -57,6 +57,7 @@ public class TipsUI : MonoBehaviour {
 			getLifeTimes=0;
 			time=3;
 			GameUI.self.GameOver();
+			gameObject.SetActiveRecursively(false);
 		}
 	}
 }

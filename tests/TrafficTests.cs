@@ -149,6 +149,7 @@ public class TrafficTests : GameTest
 		OpenTips();
 		Assert.Equal("900", Text("price"));
 		Click("Tips", "Buy");
+		Assert.Null(GameObject.Find("Tips"));
 		Frames(1);
 		Assert.Equal(0, Application.loadedLevel);
 		Assert.Equal(0, TipsUI.getLifeTimes);
