@@ -95,7 +95,7 @@ public class CameraSmoothFollow : MonoBehaviour
 		// target.forward with the x part cancelled.
 		myTransform.position = target.position + target.up * curHeight + new Vector3((-target.up.x * curHeight), (Vector3.up.y - target.up.y) * curHeight, 0) - target.forward * curDis + new Vector3(target.forward.x * curDis, 0, 0);
 
-		myTransform.localEulerAngles = new Vector3(curX, myTransform.rotation.y, myTransform.rotation.z);
+		myTransform.localEulerAngles = new Vector3(curX, myTransform.localEulerAngles.y, myTransform.localEulerAngles.z);
 	}
 	
 	public void CameraDepth()

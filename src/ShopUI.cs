@@ -276,7 +276,7 @@ public class ShopUI : MonoBehaviour {
 					{
 						A_GameMessage.Message_Coin-=A_GameMessage.self.price_Item[0]*2;						
 						lock1.active=false;
-						coins.text=(A_GameMessage.Message_Coin*0.5f).ToString();
+						coins.text=((int)(A_GameMessage.Message_Coin*0.5f)).ToString();
 						price.text="UnLocked";
 						// SetCoin and SetMsg_1 store the new state after the in-memory change; the
 						// numeric key passed to SetMsg_1 differs per entry (8..13).
@@ -307,7 +307,7 @@ public class ShopUI : MonoBehaviour {
 					{
 						A_GameMessage.Message_Coin-=A_GameMessage.self.price_Item[1]*2;
 						lock2.active=false;
-						coins.text=(A_GameMessage.Message_Coin*0.5f).ToString();
+						coins.text=((int)(A_GameMessage.Message_Coin*0.5f)).ToString();
 						price.text="UnLocked";
 						A_GameMessage.self.SetCoin(A_GameMessage.Message_Coin);
 						A_GameMessage.Item_2_IsUnLocked=true;
@@ -335,7 +335,7 @@ public class ShopUI : MonoBehaviour {
 					A_GameMessage.Message_Coin-=A_GameMessage.self.price_Item[2]*2;
 					A_GameMessage.Items_Times[0]+=1;
 					dj_time.text=A_GameMessage.Items_Times[0].ToString();
-					coins.text=(A_GameMessage.Message_Coin*0.5f).ToString();
+					coins.text=((int)(A_GameMessage.Message_Coin*0.5f)).ToString();
 					A_GameMessage.self.SetCoin(A_GameMessage.Message_Coin);
 					A_GameMessage.self.SetItemTimes(1,A_GameMessage.Items_Times[0]);
 					
@@ -355,7 +355,7 @@ public class ShopUI : MonoBehaviour {
 					A_GameMessage.Message_Coin-=A_GameMessage.self.price_Item[3]*2;
 					A_GameMessage.Items_Times[1]+=1;
 					dp_time.text=A_GameMessage.Items_Times[1].ToString();
-					coins.text=(A_GameMessage.Message_Coin*0.5f).ToString();
+					coins.text=((int)(A_GameMessage.Message_Coin*0.5f)).ToString();
 					A_GameMessage.self.SetCoin(A_GameMessage.Message_Coin);
 					A_GameMessage.self.SetItemTimes(2,A_GameMessage.Items_Times[1]);
 				}
@@ -381,7 +381,7 @@ public class ShopUI : MonoBehaviour {
 						// shows the cost of the following level or MAX once level 5 is reached.
 						A_GameMessage.GetUp[0]+=1;
 						ct_level.text="LV"+(A_GameMessage.GetUp[0]);
-						coins.text=(A_GameMessage.Message_Coin*0.5f).ToString();
+						coins.text=((int)(A_GameMessage.Message_Coin*0.5f)).ToString();
 				
 						if(A_GameMessage.GetUp[0]<5)
 						{						
@@ -415,7 +415,7 @@ public class ShopUI : MonoBehaviour {
 						A_GameMessage.Message_Coin-=A_GameMessage.self.price_Up_2[A_GameMessage.GetUp[1]]*2;
 						A_GameMessage.GetUp[1]+=1;
 						wd_level.text="LV"+(A_GameMessage.GetUp[1]);
-						coins.text=(A_GameMessage.Message_Coin*0.5f).ToString();
+						coins.text=((int)(A_GameMessage.Message_Coin*0.5f)).ToString();
 						
 						if(A_GameMessage.GetUp[1]<5)
 						{						
@@ -447,7 +447,7 @@ public class ShopUI : MonoBehaviour {
 						A_GameMessage.Message_Coin-=A_GameMessage.self.price_Up_3[A_GameMessage.GetUp[2]]*2;
 						A_GameMessage.GetUp[2]+=1;
 						jb_level.text="LV"+(A_GameMessage.GetUp[2]);
-						coins.text=(A_GameMessage.Message_Coin*0.5f).ToString();
+						coins.text=((int)(A_GameMessage.Message_Coin*0.5f)).ToString();
 						
 						if(A_GameMessage.GetUp[2]<5)
 						{						
@@ -481,7 +481,7 @@ public class ShopUI : MonoBehaviour {
 						// use the value divided by 3.
 						A_GameMessage.GetUp[3]+=3;
 						rw_level.text="LV"+(A_GameMessage.GetUp[3]/3);
-						coins.text=(A_GameMessage.Message_Coin*0.5f).ToString();
+						coins.text=((int)(A_GameMessage.Message_Coin*0.5f)).ToString();
 						
 						if(A_GameMessage.GetUp[3]/3<4)
 						{						
