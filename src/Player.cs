@@ -302,8 +302,8 @@ public class Player : MonoBehaviour {
 		// chasing on respawn.
 		for(int i = 0; i < objs.Length; i++)
 		{
-			((Transform)objs[i].transform).GetComponent<Ai_CarController>()._hight = 1000;
-			((Transform)objs[i].transform).GetComponent<Ai_CarController>().fly = false;			
+			objs[i].transform.GetComponent<Ai_CarController>()._hight = 1000;
+			objs[i].transform.GetComponent<Ai_CarController>().fly = false;			
 			
 			//回收
 			ObjectPool.self.addObject(objs[i]);

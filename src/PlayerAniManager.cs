@@ -88,32 +88,30 @@ public class PlayerAniManager : MonoBehaviour {
 	{
 		if(Player.hasArms)
 		{
-			GameObject _tempOb;
 			foreach(GameObject _cur in GameObject.FindGameObjectsWithTag("AI"))
 			{
-				_tempOb = _cur;
 				if(Aim)
 				{
-					if(_tempOb.GetComponent<AiController>().isAimEd)
+					if(_cur.GetComponent<AiController>().isAimEd)
 					{
-						if(IsRange(Player.player_car,_tempOb,target_dis,target_dis_x,0))
+						if(IsRange(Player.player_car,_cur,target_dis,target_dis_x,0))
 						{
 							
 							// Inside the weapon's sideways reach the marker sits centred. Outside
 							// it, the marker moves toward the rider by the excess: with reach 3
 							// and the target 5 to the right, mis_x is -2.
-							if(Mathf.Abs(_tempOb.transform.position.x-Player.player_car.transform.position.x)<=Attacks_dis_x[Player.armKind-1])
+							if(Mathf.Abs(_cur.transform.position.x-Player.player_car.transform.position.x)<=Attacks_dis_x[Player.armKind-1])
 							{
 								mis_x = 0;
 							}else
 							{
-								mis_x = (Mathf.Abs(_tempOb.transform.position.x-Player.player_car.transform.position.x)-Attacks_dis_x[Player.armKind-1])*((_tempOb.transform.position.x-Player.player_car.transform.position.x)>0?-1:1);
+								mis_x = (Mathf.Abs(_cur.transform.position.x-Player.player_car.transform.position.x)-Attacks_dis_x[Player.armKind-1])*((_cur.transform.position.x-Player.player_car.transform.position.x)>0?-1:1);
 							}
 							
 							
 							aim_Img.transform.localPosition = new Vector3(mis_x,0.5f,-4);
 							
-							StartCoroutine("onHit",_tempOb);
+							StartCoroutine("onHit",_cur);
 							
 							
 							
@@ -124,7 +122,7 @@ public class PlayerAniManager : MonoBehaviour {
 							
 							// The locked target left the range, so the lock, the marker and its
 							// parent are all reset so that a new target can be chosen.
-							_tempOb.GetComponent<AiController>().isAimEd = false;
+							_cur.GetComponent<AiController>().isAimEd = false;
 							
 							Aim = false;
 							
@@ -138,26 +136,26 @@ public class PlayerAniManager : MonoBehaviour {
 
 				}else
 				{
-					if(IsRange(Player.player_car,_tempOb,target_dis,target_dis_x,0)&&_tempOb.GetComponent<AiController>().isLife)
+					if(IsRange(Player.player_car,_cur,target_dis,target_dis_x,0)&&_cur.GetComponent<AiController>().isLife)
 					{
 						
-						if(Mathf.Abs(_tempOb.transform.position.x-Player.player_car.transform.position.x)<=Attacks_dis_x[Player.armKind-1])
+						if(Mathf.Abs(_cur.transform.position.x-Player.player_car.transform.position.x)<=Attacks_dis_x[Player.armKind-1])
 						{
 							mis_x = 0;
 						}else
 						{
-							mis_x = (Mathf.Abs(_tempOb.transform.position.x-Player.player_car.transform.position.x)-Attacks_dis_x[Player.armKind-1])*((_tempOb.transform.position.x-Player.player_car.transform.position.x)>0?-1:1);
+							mis_x = (Mathf.Abs(_cur.transform.position.x-Player.player_car.transform.position.x)-Attacks_dis_x[Player.armKind-1])*((_cur.transform.position.x-Player.player_car.transform.position.x)>0?-1:1);
 						}
 						
 						Aim = true;
 						
-						_tempOb.GetComponent<AiController>().isAimEd = true;
+						_cur.GetComponent<AiController>().isAimEd = true;
 						
 						aim_Img.renderer.enabled = true;
 						
 						// The marker is parented to the target so that it follows it; it must be
 						// re-parented to the rider before the target is knocked out.
-						aim_Img.transform.parent = _tempOb.transform;
+						aim_Img.transform.parent = _cur.transform;
 						
 						aim_Img.transform.localEulerAngles = new Vector3(270,0,0);
 						
@@ -165,7 +163,7 @@ public class PlayerAniManager : MonoBehaviour {
 						
 						
 						
-						StartCoroutine("onHit",_tempOb);
+						StartCoroutine("onHit",_cur);
 						
 						break;
 						
