@@ -12,8 +12,8 @@ public class ItemManager : MonoBehaviour {
 	public GameObject[] Items;
 	
 	//金币  
-	public new GameObject coins1;
-	public new GameObject coins2;
+	public GameObject coins1;
+	public GameObject coins2;
 	
 	//城市
 	public GameObject citie;
@@ -28,15 +28,15 @@ public class ItemManager : MonoBehaviour {
 	
 	//道具的刷新频率
 	public float Update_itemsDis;
-	private float Update_itemDis;
+	private float time_item_pass;
 	
 	//城市的刷新频率
 	public float Update_ciTie;
-	private float Update_citie;
+	private float time_citie_pass;
 	
 	//合金块的刷新频率
 	public float Update_X2;
-	private float Update_x2;
+	private float time_x2_pass;
 	
 	private void Awake()
 	{
@@ -154,38 +154,38 @@ public class ItemManager : MonoBehaviour {
 		{
 
 			//物品的刷新
-			if(Update_itemDis > Update_itemsDis)
+			if(time_item_pass > Update_itemsDis)
 			{
-				Update_itemDis = 0f;
+				time_item_pass = 0f;
 				UpdateItem();
 			}
 			else
-			Update_itemDis += Time.deltaTime;
+			time_item_pass += Time.deltaTime;
 			
 			//城市的刷新
-			if(Update_citie > Update_ciTie)
+			if(time_citie_pass > Update_ciTie)
 			{
-				Update_citie = 0f;
+				time_citie_pass = 0f;
 				UpdateCitie();
 			}
 			else
-				Update_citie += Time.deltaTime;
+				time_citie_pass += Time.deltaTime;
 				
 			//合金块刷新
-			if(Update_x2 > Update_X2)
+			if(time_x2_pass > Update_X2)
 			{
-				Update_x2 = 0f;
+				time_x2_pass = 0f;
 				UpdateX2();
 			}
 			else
-				Update_x2 += Time.deltaTime;
+				time_x2_pass += Time.deltaTime;
 		}
 	}
 	
 	//初始化道具
 	public void InitItem()
 	{
-		Update_itemDis = 0;
+		time_item_pass = 0;
 		
 		int index = getItemIndex();
 		
