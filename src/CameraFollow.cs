@@ -3,7 +3,7 @@ using UnityEngine;
 [AddComponentMenu("Camera-Control/Smooth Follow")]
 public class CameraFollow : MonoBehaviour
 {
-	public static CameraFollow CSFinitial;
+	public static CameraFollow self;
 	public Transform target;
 	public float distance = 10.0f;
 	public float height = 5.0f;
@@ -29,7 +29,7 @@ public class CameraFollow : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		CSFinitial = this;
+		self = this;
 	}
 	
 	

@@ -3,7 +3,7 @@ using UnityEngine;
 [AddComponentMenu("Camera-Control/Smooth Follow")]
 public class CameraSmoothFollow : MonoBehaviour
 {
-	public static CameraSmoothFollow CSFinitial;
+	public static CameraSmoothFollow self;
 	public Transform target;
 	public float distance = 35.0f;
 	public float height = 15.0f;
@@ -36,7 +36,7 @@ public class CameraSmoothFollow : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		CSFinitial = this;
+		self = this;
 
 		curDis = distance;
 		curHeight = height;

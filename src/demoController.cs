@@ -106,13 +106,13 @@ public class demoController : MonoBehaviour {
               if (Player.nowTouch && !Player.oldTouch)
               {
                   Player.isAcc = true;
-                CameraFollow.CSFinitial.normalCameraDis = CameraFollow.CSFinitial.minCameraDis;
+                CameraFollow.self.normalCameraDis = CameraFollow.self.minCameraDis;
                 Player.oldTouch = true;
               }
               else if (!Player.nowTouch && Player.oldTouch)
               {
                   Player.oldTouch = false;
-                CameraFollow.CSFinitial.normalCameraDis = CameraFollow.CSFinitial.maxCameraDis;
+                CameraFollow.self.normalCameraDis = CameraFollow.self.maxCameraDis;
                 Player.isAcc = false;
               }
           
@@ -125,11 +125,11 @@ public class demoController : MonoBehaviour {
         {
             if (Input.GetKeyDown("w"))
             {
-                CameraFollow.CSFinitial.normalCameraDis = CameraFollow.CSFinitial.minCameraDis;
+                CameraFollow.self.normalCameraDis = CameraFollow.self.minCameraDis;
             }
             if (Input.GetKeyUp("w"))
             {
-                CameraFollow.CSFinitial.normalCameraDis = CameraFollow.CSFinitial.maxCameraDis;
+                CameraFollow.self.normalCameraDis = CameraFollow.self.maxCameraDis;
             }
         }
     }

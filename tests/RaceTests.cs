@@ -39,7 +39,7 @@ public class RaceTests : GameTest
 	public void TheBikeSpeedsUpWithWSteersAndFollowsTheRoad()
 	{
 		Race();
-		CameraFollow camera = CameraFollow.CSFinitial;
+		CameraFollow camera = CameraFollow.self;
 		GameObject flame = Player.player_car.transform.FindChild("Acc").gameObject;
 		Input.PressKey("w");
 		Frames(1);
@@ -91,14 +91,14 @@ public class RaceTests : GameTest
 		Input.touches.Add(new Vector2(100, 100));
 		Frames(1);
 		Assert.True(Player.isAcc);
-		Assert.Equal(CameraFollow.CSFinitial.minCameraDis, CameraFollow.CSFinitial.normalCameraDis);
+		Assert.Equal(CameraFollow.self.minCameraDis, CameraFollow.self.normalCameraDis);
 		Input.touches[0] = new Vector2(100, 400);
 		Frames(1);
 		Assert.True(Player.isAcc);
 		Input.touches.Clear();
 		Frames(1);
 		Assert.False(Player.isAcc);
-		Assert.Equal(CameraFollow.CSFinitial.maxCameraDis, CameraFollow.CSFinitial.normalCameraDis);
+		Assert.Equal(CameraFollow.self.maxCameraDis, CameraFollow.self.normalCameraDis);
 	}
 
 	[Fact]

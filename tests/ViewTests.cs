@@ -25,16 +25,16 @@ public class ViewTests : GameTest
 		Race();
 		Frames(1);
 		Transform main = GameObject.Find("Main Camera").transform;
-		Assert.Equal(Bike.z - CameraFollow.CSFinitial.distance, main.position.z, 2);
-		Assert.Equal(Bike.y + CameraFollow.CSFinitial.height, main.position.y, 2);
+		Assert.Equal(Bike.z - CameraFollow.self.distance, main.position.z, 2);
+		Assert.Equal(Bike.y + CameraFollow.self.height, main.position.y, 2);
 		Camera lens = main.GetComponent<Camera>();
 		float field = lens.fieldOfView;
 		Assert.Equal(115, field, 0);
-		CameraFollow.CSFinitial.CameraDepthPrice = 1;
+		CameraFollow.self.CameraDepthPrice = 1;
 		Frames(1);
 		Assert.Equal(field + (100 - field) * 0.05f, lens.fieldOfView, 3);
 
-		CameraSmoothFollow smooth = CameraSmoothFollow.CSFinitial;
+		CameraSmoothFollow smooth = CameraSmoothFollow.self;
 		Transform second = smooth.transform;
 		Assert.Equal(Bike.z - 35, second.position.z, 1);
 		Assert.Equal(8.1f, second.localEulerAngles.x, 1);
